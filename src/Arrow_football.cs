@@ -314,8 +314,8 @@ public class arrow_football : UnityEngine.MonoBehaviour
     }
     
     /// <summary>
-    /// Mirror of next_player going down. With opponent at 1, player 2 does not move, because 2 - 2
-    /// would reach 0 and the guard only allows the double step when the skipped index is not 0.
+    /// Mirror of next_player going down. With opponent at 1, player 2 goes to 0. If the skip would
+    /// pass index 0, nothing changes: with opponent at 0, player 1 stays at 1.
     /// </summary>
     public virtual void back_player()
     {
@@ -529,4 +529,30 @@ public class arrow_football : UnityEngine.MonoBehaviour
     {
         return UnityEngine.Application.platform == UnityEngine.RuntimePlatform.Android;
     }
+}
+
+
+[System.Serializable]
+public enum Arrow_
+{
+    next_player,
+    back_player,
+    next_oplayer,
+    back_oplayer
+}
+
+[System.Serializable]
+public enum atn_playermation
+{
+    ddefault,
+    player_out,
+    player_in
+}
+
+[System.Serializable]
+public enum atn_oplayermation
+{
+    oddefault,
+    oplayer_out,
+    oplayer_in
 }

@@ -239,3 +239,19 @@ public class arrow_setting : UnityEngine.MonoBehaviour
         return UnityEngine.Application.platform == UnityEngine.RuntimePlatform.Android;
     }
 }
+
+
+[System.Serializable]
+public enum _setting
+{
+    Times,
+    Mode,
+    Speaker
+}
+
+[System.Serializable]
+public enum Key
+{
+    next,
+    back
+}
