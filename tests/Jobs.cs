@@ -113,12 +113,14 @@ public class Jobs
         Host.Main(new[] { "teams" });
         UnityEngine.GameObject model = UnityEngine.GameObject.Find("model_player");
         UnityEngine.Material team = UnityEngine.GameObject.Find("ch_player").GetComponent<UnityEngine.Renderer>().material;
-        Host.Press(UnityEngine.GameObject.Find("player_next"));
+        arrow_football next = UnityEngine.GameObject.Find("player_next").GetComponent<arrow_football>();
+        Host.Press(next.gameObject);
         Assert.Equal(1, UnityEngine.PlayerPrefs.GetInt("flag_player_no"));
         Assert.Equal("flag_1", Texture("player_flag"));
+        Host.Send(next, "Update");
         Assert.Equal("team_0", team.mainTexture.name);
         Assert.True(model.GetComponent<UnityEngine.Animation>().IsPlaying("out_player"));
-        Host.Press(UnityEngine.GameObject.Find("player_next"));
+        Host.Press(next.gameObject);
         Assert.Equal(1, UnityEngine.PlayerPrefs.GetInt("flag_player_no"));
 
         Host.Frame();

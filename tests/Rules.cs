@@ -24,10 +24,15 @@ public class Rules
     public void WithoutMovingPlayersTheTextureSwapsAtOnce()
     {
         Host.Main(new[] { "teams" });
-        arrow_football arrow = UnityEngine.GameObject.Find("opponent_next").GetComponent<arrow_football>();
-        arrow.is_move_players = false;
-        Host.Press(arrow.gameObject);
-        Assert.Equal("team_1", UnityEngine.GameObject.Find("ch_oplayer").GetComponent<UnityEngine.Renderer>().material.mainTexture.name);
+        foreach (string name in new[] { "player_next", "opponent_next" })
+        {
+            arrow_football arrow = UnityEngine.GameObject.Find(name).GetComponent<arrow_football>();
+            arrow.is_move_players = false;
+            Host.Press(arrow.gameObject);
+        }
+        Assert.Equal("team_1", UnityEngine.GameObject.Find("ch_player").GetComponent<UnityEngine.Renderer>().material.mainTexture.name);
+        Assert.Equal("team_2", UnityEngine.GameObject.Find("ch_oplayer").GetComponent<UnityEngine.Renderer>().material.mainTexture.name);
+        Assert.False(UnityEngine.GameObject.Find("model_player").GetComponent<UnityEngine.Animation>().IsPlaying("out_player"));
         Assert.False(UnityEngine.GameObject.Find("model_opponent").GetComponent<UnityEngine.Animation>().IsPlaying("out_opponent"));
     }
 
