@@ -181,9 +181,10 @@ public static class Host
     /// </summary>
     public static void Send(UnityEngine.MonoBehaviour script, string message)
     {
-        if (script.GetType().GetMethod(message) != null)
+        System.Reflection.MethodInfo method = script.GetType().GetMethod(message);
+        if (method != null)
         {
-            script.GetType().GetMethod(message).Invoke(script, null);
+            method.Invoke(script, null);
         }
     }
 
