@@ -76,17 +76,17 @@ public class arrow_football : UnityEngine.MonoBehaviour
         // entries.
         if (is_tounament != p)
         {
-            oplayer_rendr.material.mainTexture = (UnityEngine.Texture) this.players_tex[flag_oplayer_no];
-            player_rendr.material.mainTexture = (UnityEngine.Texture) this.players_tex[flag_player_no];
+            oplayer_rendr.material.mainTexture = this.players_tex[flag_oplayer_no];
+            player_rendr.material.mainTexture = this.players_tex[flag_player_no];
             
             if (btn == Arrow_.next_oplayer)
             {
-                gui_Flag.texture = (UnityEngine.Texture) this.tex_Flag[flag_oplayer_no];
+                gui_Flag.texture = this.tex_Flag[flag_oplayer_no];
             }
         }
         else
         {
-            player_rendr.material.mainTexture = (UnityEngine.Texture) this.players_tex[flag_player_no];
+            player_rendr.material.mainTexture = this.players_tex[flag_player_no];
             // The opponent index is set only in memory and is not saved to prefs. The player index
             // is still kept off 20 while the player steps, because the stepping code skips
             // whichever index the opponent holds.
@@ -95,7 +95,7 @@ public class arrow_football : UnityEngine.MonoBehaviour
         
         if (btn == Arrow_.next_player)
         {
-            gui_Flag.texture = (UnityEngine.Texture) this.tex_Flag[flag_player_no];
+            gui_Flag.texture = this.tex_Flag[flag_player_no];
             if (UnityEngine.PlayerPrefs.GetInt("sound") == 1)
             {
                 as_Music.Play();
@@ -140,7 +140,7 @@ public class arrow_football : UnityEngine.MonoBehaviour
                 q = UnityEngine.Input.GetTouch(p);
                 if (q.phase == UnityEngine.TouchPhase.Began && this.GetComponent<UnityEngine.GUITexture>().HitTest(q.position))
                 {
-                    this.GetComponent<UnityEngine.GUITexture>().texture = (UnityEngine.Texture) this.selectr_texture;
+                    this.GetComponent<UnityEngine.GUITexture>().texture = this.selectr_texture;
                     this.play_btn_sound();
                 }
                 if (q.phase != UnityEngine.TouchPhase.Ended)
@@ -151,7 +151,7 @@ public class arrow_football : UnityEngine.MonoBehaviour
                 {
                     ActionUp();
                 }
-                this.GetComponent<UnityEngine.GUITexture>().texture = (UnityEngine.Texture) normal_texture;
+                this.GetComponent<UnityEngine.GUITexture>().texture = normal_texture;
             }            
         }
         // Player swap state machine: ddefault, then player_out (set by ActionUp), then player_in,
@@ -185,7 +185,7 @@ public class arrow_football : UnityEngine.MonoBehaviour
             // The new team texture is applied only after the walk-out finishes, so the change is
             // hidden while the model is off screen. next_player or back_player has already updated
             // flag_player_no by this point.
-            player_rendr.material.mainTexture = (UnityEngine.Texture) this.players_tex[flag_player_no];
+            player_rendr.material.mainTexture = this.players_tex[flag_player_no];
             atn_player = atn_playermation.player_in;
             // The player enters at yaw -90, while it left at 90 (set in ActionUp). The opponent
             // mirrors this: it leaves at 270 and enters at 90.
@@ -226,7 +226,7 @@ public class arrow_football : UnityEngine.MonoBehaviour
         }
         else if (s == atn_oplayermation.oplayer_out && !cylnder_oplayer.GetComponent<UnityEngine.Animation>().IsPlaying("out_opponent"))
         {
-            oplayer_rendr.material.mainTexture = (UnityEngine.Texture) this.players_tex[flag_oplayer_no];
+            oplayer_rendr.material.mainTexture = this.players_tex[flag_oplayer_no];
             atn_oplayer = atn_oplayermation.oplayer_in;
             ac = 90;
             ad = cylnder_oplayer.transform.rotation;
@@ -263,7 +263,7 @@ public class arrow_football : UnityEngine.MonoBehaviour
         }
         
         play_btn_sound();
-        this.GetComponent<UnityEngine.GUITexture>().texture = (UnityEngine.Texture) this.selectr_texture;
+        this.GetComponent<UnityEngine.GUITexture>().texture = this.selectr_texture;
     }
     
     public virtual void OnMouseExit()
@@ -273,7 +273,7 @@ public class arrow_football : UnityEngine.MonoBehaviour
             return;
         }
         
-        this.GetComponent<UnityEngine.GUITexture>().texture = (UnityEngine.Texture) normal_texture;
+        this.GetComponent<UnityEngine.GUITexture>().texture = normal_texture;
     }
     
     public virtual void OnMouseUp()
@@ -294,7 +294,7 @@ public class arrow_football : UnityEngine.MonoBehaviour
     /// </summary>
     public virtual void next_player()
     {
-        if (flag_player_no < ((System.Array) this.tex_Flag).Length - 1)
+        if (flag_player_no < this.tex_Flag.Length - 1)
         {
             if (flag_player_no + 1 != flag_oplayer_no)
             {
@@ -302,7 +302,7 @@ public class arrow_football : UnityEngine.MonoBehaviour
             }
             else
             {
-                if (flag_player_no + 1 != ((System.Array) this.tex_Flag).Length - 1)
+                if (flag_player_no + 1 != this.tex_Flag.Length - 1)
                 {
                     flag_player_no += 2;
                 }
@@ -310,7 +310,7 @@ public class arrow_football : UnityEngine.MonoBehaviour
         }
 
         UnityEngine.PlayerPrefs.SetInt("flag_player_no", flag_player_no);
-        gui_Flag.texture = (UnityEngine.Texture) this.tex_Flag[flag_player_no];
+        gui_Flag.texture = this.tex_Flag[flag_player_no];
     }
     
     /// <summary>
@@ -335,7 +335,7 @@ public class arrow_football : UnityEngine.MonoBehaviour
         }
         
         UnityEngine.PlayerPrefs.SetInt("flag_player_no", flag_player_no);
-        gui_Flag.texture = (UnityEngine.Texture) this.tex_Flag[flag_player_no];
+        gui_Flag.texture = this.tex_Flag[flag_player_no];
     }
     
     /// <summary>
@@ -343,7 +343,7 @@ public class arrow_football : UnityEngine.MonoBehaviour
     /// </summary>
     public virtual void next_opponent()
     {
-        if (flag_oplayer_no < ((System.Array) this.tex_Flag).Length - 1)
+        if (flag_oplayer_no < this.tex_Flag.Length - 1)
         {
             if (flag_oplayer_no + 1 != flag_player_no)
             {
@@ -351,7 +351,7 @@ public class arrow_football : UnityEngine.MonoBehaviour
             }
             else
             {
-                if (flag_oplayer_no + 1 != ((System.Array) this.tex_Flag).Length - 1)
+                if (flag_oplayer_no + 1 != this.tex_Flag.Length - 1)
                 {
                     flag_oplayer_no += 2;
                 }
@@ -359,7 +359,7 @@ public class arrow_football : UnityEngine.MonoBehaviour
         }
         
         UnityEngine.PlayerPrefs.SetInt("flag_oplayer_no", flag_oplayer_no);
-        gui_Flag.texture = (UnityEngine.Texture) this.tex_Flag[flag_oplayer_no];
+        gui_Flag.texture = this.tex_Flag[flag_oplayer_no];
     }
     
     public virtual void back_opponent()
@@ -380,7 +380,7 @@ public class arrow_football : UnityEngine.MonoBehaviour
         }
         
         UnityEngine.PlayerPrefs.SetInt("flag_oplayer_no", flag_oplayer_no);
-        gui_Flag.texture = (UnityEngine.Texture) this.tex_Flag[flag_oplayer_no];
+        gui_Flag.texture = this.tex_Flag[flag_oplayer_no];
     }
     
     
@@ -410,7 +410,7 @@ public class arrow_football : UnityEngine.MonoBehaviour
             // This end check matches the one in next_player. Even so, next_player can still leave
             // the index unchanged when only the opponent's index lies ahead, and the out/in
             // animation then plays anyway.
-            if (atn_player != atn_playermation.ddefault || flag_player_no >= ((System.Array) this.tex_Flag).Length - 1)
+            if (atn_player != atn_playermation.ddefault || flag_player_no >= this.tex_Flag.Length - 1)
             {
                 return;
             }
@@ -418,7 +418,7 @@ public class arrow_football : UnityEngine.MonoBehaviour
             if (!is_move_players)
             {
                 this.next_player();
-                player_rendr.material.mainTexture = (UnityEngine.Texture) this.players_tex[flag_player_no];
+                player_rendr.material.mainTexture = this.players_tex[flag_player_no];
                 return;
             }
             
@@ -448,7 +448,7 @@ public class arrow_football : UnityEngine.MonoBehaviour
             if (!is_move_players)
             {
                 back_player();
-                player_rendr.material.mainTexture = (UnityEngine.Texture) this.players_tex[flag_player_no];
+                player_rendr.material.mainTexture = this.players_tex[flag_player_no];
                 return;
             }
             
@@ -468,7 +468,7 @@ public class arrow_football : UnityEngine.MonoBehaviour
         }
         else if (q == Arrow_.next_oplayer)
         {
-            if (atn_oplayer != atn_oplayermation.oddefault || flag_oplayer_no >= ((System.Array) this.tex_Flag).Length - 1)
+            if (atn_oplayer != atn_oplayermation.oddefault || flag_oplayer_no >= this.tex_Flag.Length - 1)
             {
                 return;
             }
@@ -476,7 +476,7 @@ public class arrow_football : UnityEngine.MonoBehaviour
             if (!is_move_players)
             {
                 next_opponent();
-                oplayer_rendr.material.mainTexture = (UnityEngine.Texture) this.players_tex[flag_oplayer_no];
+                oplayer_rendr.material.mainTexture = this.players_tex[flag_oplayer_no];
                 return;
             }
             
@@ -505,7 +505,7 @@ public class arrow_football : UnityEngine.MonoBehaviour
             if (!is_move_players)
             {
                 back_opponent();
-                oplayer_rendr.material.mainTexture = (UnityEngine.Texture) this.players_tex[flag_oplayer_no];
+                oplayer_rendr.material.mainTexture = this.players_tex[flag_oplayer_no];
                 return;
             }
             

@@ -60,7 +60,7 @@ public class arrow_setting : UnityEngine.MonoBehaviour
                 p = UnityEngine.Input.GetTouch(q);
                 if (p.phase == UnityEngine.TouchPhase.Began && this.GetComponent<UnityEngine.GUITexture>().HitTest(p.position))
                 {
-                    this.GetComponent<UnityEngine.GUITexture>().texture = (UnityEngine.Texture) this.selectr_texture;
+                    this.GetComponent<UnityEngine.GUITexture>().texture = this.selectr_texture;
                     this.play_btn_sound();
                 }
                 if (p.phase != UnityEngine.TouchPhase.Ended)
@@ -71,7 +71,7 @@ public class arrow_setting : UnityEngine.MonoBehaviour
                 {
                     this.ActionUp();
                 }
-                this.GetComponent<UnityEngine.GUITexture>().texture = (UnityEngine.Texture) this.normal_texture;
+                this.GetComponent<UnityEngine.GUITexture>().texture = this.normal_texture;
             }
         }
         
@@ -92,7 +92,7 @@ public class arrow_setting : UnityEngine.MonoBehaviour
             return;
         }
         
-        this.GetComponent<UnityEngine.GUITexture>().texture = (UnityEngine.Texture) this.selectr_texture;
+        this.GetComponent<UnityEngine.GUITexture>().texture = this.selectr_texture;
         play_btn_sound();
     }
     
@@ -103,7 +103,7 @@ public class arrow_setting : UnityEngine.MonoBehaviour
             return;
         }
         
-        this.GetComponent<UnityEngine.GUITexture>().texture = (UnityEngine.Texture) normal_texture;
+        this.GetComponent<UnityEngine.GUITexture>().texture = normal_texture;
     }
     
     public virtual void OnMouseUp()
@@ -143,12 +143,12 @@ public class arrow_setting : UnityEngine.MonoBehaviour
         if (p == _setting.Times)
         {
             no_times = UnityEngine.PlayerPrefs.GetInt("times");
-            gui_texture.texture = (UnityEngine.Texture) this.textures[no_times];
+            gui_texture.texture = this.textures[no_times];
         }
         else if (p == _setting.Mode)
         {
             no_mode = UnityEngine.PlayerPrefs.GetInt("mode");
-            gui_texture.texture = (UnityEngine.Texture) this.textures[no_mode];
+            gui_texture.texture = this.textures[no_mode];
         }
         else
         {
@@ -160,7 +160,7 @@ public class arrow_setting : UnityEngine.MonoBehaviour
             no_speaker = UnityEngine.PlayerPrefs.GetInt("sound");
             // Speaker texture index is 1 - sound, so sound 1 (on) shows texture 0 and sound 0
             // shows texture 1. textures must have at least 2 entries.
-            gui_texture.texture = (UnityEngine.Texture) this.textures[1 - no_speaker];
+            gui_texture.texture = this.textures[1 - no_speaker];
         }
     }
     
@@ -173,7 +173,7 @@ public class arrow_setting : UnityEngine.MonoBehaviour
         Key p = keys;
         if (p == Key.next)
         {
-            if (no_times < ((System.Array) this.textures).Length - 1)
+            if (no_times < this.textures.Length - 1)
             {
                 no_times++;
             }
@@ -184,7 +184,7 @@ public class arrow_setting : UnityEngine.MonoBehaviour
         }
 
         UnityEngine.PlayerPrefs.SetInt("times", no_times);
-        gui_texture.texture = (UnityEngine.Texture) this.textures[no_times];
+        gui_texture.texture = this.textures[no_times];
     }
 
     public virtual void setmode()
@@ -192,7 +192,7 @@ public class arrow_setting : UnityEngine.MonoBehaviour
         Key p = keys;
         if (p == Key.next)
         {
-            if (no_mode < ((System.Array) this.textures).Length - 1)
+            if (no_mode < this.textures.Length - 1)
             {
                 no_mode++;
             }
@@ -203,7 +203,7 @@ public class arrow_setting : UnityEngine.MonoBehaviour
         }
         
         UnityEngine.PlayerPrefs.SetInt("mode", no_mode);
-        gui_texture.texture = (UnityEngine.Texture) this.textures[no_mode];
+        gui_texture.texture = this.textures[no_mode];
     }
     
     /// <summary>
@@ -215,7 +215,7 @@ public class arrow_setting : UnityEngine.MonoBehaviour
         Key p = keys;
         if (p == Key.next)
         {
-            if (no_speaker < ((System.Array) this.textures).Length - 1)
+            if (no_speaker < this.textures.Length - 1)
             {
                 no_speaker++;
             }
@@ -231,7 +231,7 @@ public class arrow_setting : UnityEngine.MonoBehaviour
             UnityEngine.PlayerPrefs.SetInt("sound", 1);
         }
 
-        gui_texture.texture = (UnityEngine.Texture) this.textures[no_speaker];
+        gui_texture.texture = this.textures[no_speaker];
     }
     
     public virtual bool IsMobile()

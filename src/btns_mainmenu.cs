@@ -29,7 +29,7 @@ public class btns_mainmenu : UnityEngine.MonoBehaviour
         }
         if (!IsMobile())
         {
-            btns_gui.GetComponent<UnityEngine.GUITexture>().texture = (UnityEngine.Texture) btns_texture[1];
+            btns_gui.GetComponent<UnityEngine.GUITexture>().texture = btns_texture[1];
         }
     }
     
@@ -37,7 +37,7 @@ public class btns_mainmenu : UnityEngine.MonoBehaviour
     {
         if (!IsMobile())
         {
-            btns_gui.GetComponent<UnityEngine.GUITexture>().texture = (UnityEngine.Texture) btns_texture[0];
+            btns_gui.GetComponent<UnityEngine.GUITexture>().texture = btns_texture[0];
         }
     }
     
@@ -108,7 +108,7 @@ public class btns_mainmenu : UnityEngine.MonoBehaviour
                     {
                         this.GetComponent<UnityEngine.AudioSource>().PlayOneShot(ButtonClickSound);
                     }
-                    btns_gui.GetComponent<UnityEngine.GUITexture>().texture = (UnityEngine.Texture) btns_texture[1];
+                    btns_gui.GetComponent<UnityEngine.GUITexture>().texture = btns_texture[1];
                 }
                 
                 if (p.phase != UnityEngine.TouchPhase.Ended)
@@ -121,7 +121,7 @@ public class btns_mainmenu : UnityEngine.MonoBehaviour
                     btns_action();
                 }
                 
-                btns_gui.GetComponent<UnityEngine.GUITexture>().texture = (UnityEngine.Texture) btns_texture[0];
+                btns_gui.GetComponent<UnityEngine.GUITexture>().texture = btns_texture[0];
             }
         }
         

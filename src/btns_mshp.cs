@@ -29,7 +29,7 @@ public class btns_mshp : UnityEngine.MonoBehaviour
         }
         if (!IsMobile())
         {
-            btns_gui.GetComponent<UnityEngine.GUITexture>().texture = (UnityEngine.Texture) btns_texture[1];
+            btns_gui.GetComponent<UnityEngine.GUITexture>().texture = btns_texture[1];
         }
     }
     
@@ -37,7 +37,7 @@ public class btns_mshp : UnityEngine.MonoBehaviour
     {
         if (!IsMobile())
         {
-            btns_gui.GetComponent<UnityEngine.GUITexture>().texture = (UnityEngine.Texture) btns_texture[0];
+            btns_gui.GetComponent<UnityEngine.GUITexture>().texture = btns_texture[0];
         }
     }
     
@@ -99,7 +99,7 @@ public class btns_mshp : UnityEngine.MonoBehaviour
                     {
                         this.GetComponent<UnityEngine.AudioSource>().PlayOneShot(ButtonClickSound);
                     }
-                    btns_gui.GetComponent<UnityEngine.GUITexture>().texture = (UnityEngine.Texture) btns_texture[1];
+                    btns_gui.GetComponent<UnityEngine.GUITexture>().texture = btns_texture[1];
                 }
                 
                 if (p.phase != UnityEngine.TouchPhase.Ended)
@@ -112,7 +112,7 @@ public class btns_mshp : UnityEngine.MonoBehaviour
                     btns_action();
                 }
                 
-                btns_gui.GetComponent<UnityEngine.GUITexture>().texture = (UnityEngine.Texture) btns_texture[0];
+                btns_gui.GetComponent<UnityEngine.GUITexture>().texture = btns_texture[0];
             }
         }
         

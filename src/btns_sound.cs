@@ -27,12 +27,12 @@ public class btns_sound : UnityEngine.MonoBehaviour
         if (UnityEngine.PlayerPrefs.GetInt("sound") == 1)
         {
             UnityEngine.PlayerPrefs.SetInt("sound", 0);
-            btns_gui.GetComponent<UnityEngine.GUITexture>().texture = (UnityEngine.Texture) btns_texture[1];
+            btns_gui.GetComponent<UnityEngine.GUITexture>().texture = btns_texture[1];
         }
         else
         {
             UnityEngine.PlayerPrefs.SetInt("sound", 1);
-            btns_gui.GetComponent<UnityEngine.GUITexture>().texture = (UnityEngine.Texture) btns_texture[0];
+            btns_gui.GetComponent<UnityEngine.GUITexture>().texture = btns_texture[0];
         }
     }
     
@@ -48,11 +48,11 @@ public class btns_sound : UnityEngine.MonoBehaviour
         
         if (UnityEngine.PlayerPrefs.GetInt("sound") == 1)
         {
-            btns_gui.GetComponent<UnityEngine.GUITexture>().texture = (UnityEngine.Texture) btns_texture[0];
+            btns_gui.GetComponent<UnityEngine.GUITexture>().texture = btns_texture[0];
         }
         else
         {
-            btns_gui.GetComponent<UnityEngine.GUITexture>().texture = (UnityEngine.Texture) btns_texture[1];
+            btns_gui.GetComponent<UnityEngine.GUITexture>().texture = btns_texture[1];
         }
     }
     
@@ -84,12 +84,12 @@ public class btns_sound : UnityEngine.MonoBehaviour
             if (UnityEngine.PlayerPrefs.GetInt("sound") == 1)
             {
                 UnityEngine.PlayerPrefs.SetInt("sound", 0);
-                btns_gui.GetComponent<UnityEngine.GUITexture>().texture = (UnityEngine.Texture) btns_texture[1];
+                btns_gui.GetComponent<UnityEngine.GUITexture>().texture = btns_texture[1];
             }
             else
             {
                 UnityEngine.PlayerPrefs.SetInt("sound", 1);
-                btns_gui.GetComponent<UnityEngine.GUITexture>().texture = (UnityEngine.Texture) btns_texture[0];
+                btns_gui.GetComponent<UnityEngine.GUITexture>().texture = btns_texture[0];
             }
         }
     }
