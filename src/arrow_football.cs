@@ -169,12 +169,9 @@ public class arrow_football : UnityEngine.MonoBehaviour
                 t = 0;
                 u = cylnder_player.transform.rotation;
                 v = u.eulerAngles;
-                float af;
-                v.y = af = t;
-                UnityEngine.Vector3 ag;
-                u.eulerAngles = ag = v;
-                UnityEngine.Quaternion ah;
-                cylnder_player.transform.rotation = ah = u;
+                v.y = t;
+                u.eulerAngles = v;
+                cylnder_player.transform.rotation = u;
                 // The walk-in is done, so the cylinder is turned to yaw 0 and the character goes
                 // to its idle clip.
                 model_player.GetComponent<UnityEngine.Animation>().Play("reposo");
@@ -192,12 +189,9 @@ public class arrow_football : UnityEngine.MonoBehaviour
             w = -90;
             x = cylnder_player.transform.rotation;
             y = x.eulerAngles;
-            float ai;
-            y.y = ai = w;
-            UnityEngine.Vector3 aj;
-            x.eulerAngles = aj = y;
-            UnityEngine.Quaternion ak;
-            cylnder_player.transform.rotation = ak = x;
+            y.y = w;
+            x.eulerAngles = y;
+            cylnder_player.transform.rotation = x;
             cylnder_player.GetComponent<UnityEngine.Animation>().Play("in_player");
             model_player.GetComponent<UnityEngine.Animation>().Play("corriendo");
         }
@@ -215,12 +209,9 @@ public class arrow_football : UnityEngine.MonoBehaviour
                 z = 0;
                 aa = cylnder_oplayer.transform.rotation;
                 ab = aa.eulerAngles;
-                float al;
-                ab.y = al = z;
-                UnityEngine.Vector3 am;
-                aa.eulerAngles = am = ab;
-                UnityEngine.Quaternion an;
-                cylnder_oplayer.transform.rotation = an = aa;
+                ab.y = z;
+                aa.eulerAngles = ab;
+                cylnder_oplayer.transform.rotation = aa;
                 model_oplayer.GetComponent<UnityEngine.Animation>().Play("reposo");
             }
         }
@@ -231,12 +222,9 @@ public class arrow_football : UnityEngine.MonoBehaviour
             ac = 90;
             ad = cylnder_oplayer.transform.rotation;
             ae = ad.eulerAngles;
-            float ao;
-            ae.y = ao = ac;
-            UnityEngine.Vector3 ap;
-            ad.eulerAngles = ap = ae;
-            UnityEngine.Quaternion aq;
-            cylnder_oplayer.transform.rotation = aq = ad;
+            ae.y = ac;
+            ad.eulerAngles = ae;
+            cylnder_oplayer.transform.rotation = ad;
             cylnder_oplayer.GetComponent<UnityEngine.Animation>().Play("in_opponent");
             model_oplayer.GetComponent<UnityEngine.Animation>().Play("corriendo");
         }
@@ -426,12 +414,9 @@ public class arrow_football : UnityEngine.MonoBehaviour
             r = 90;
             s = cylnder_player.transform.rotation;
             t = s.eulerAngles;
-            float ad;
-            t.y = ad = r;
-            UnityEngine.Vector3 ae;
-            s.eulerAngles = ae = t;
-            UnityEngine.Quaternion af;
-            cylnder_player.transform.rotation = af = s;
+            t.y = r;
+            s.eulerAngles = t;
+            cylnder_player.transform.rotation = s;
             cylnder_player.GetComponent<UnityEngine.Animation>().Play("out_player");
             model_player.GetComponent<UnityEngine.Animation>().Play("corriendo");
             // The index changes right away, but the new texture waits for Update, once out_player
@@ -456,12 +441,9 @@ public class arrow_football : UnityEngine.MonoBehaviour
             u = 90;
             v = cylnder_player.transform.rotation;
             w = v.eulerAngles;
-            float af;
-            w.y = af = u;
-            UnityEngine.Vector3 ag;
-            v.eulerAngles = ag = w;
-            UnityEngine.Quaternion ah;
-            cylnder_player.transform.rotation = ah = v;
+            w.y = u;
+            v.eulerAngles = w;
+            cylnder_player.transform.rotation = v;
             cylnder_player.GetComponent<UnityEngine.Animation>().Play("out_player");
             model_player.GetComponent<UnityEngine.Animation>().Play("corriendo");
             back_player();
@@ -485,12 +467,9 @@ public class arrow_football : UnityEngine.MonoBehaviour
             x = 270;
             y = cylnder_oplayer.transform.rotation;
             z = y.eulerAngles;
-            float ah;
-            z.y = ah = x;
-            UnityEngine.Vector3 ai;
-            y.eulerAngles = ai = z;
-            UnityEngine.Quaternion aj;
-            cylnder_oplayer.transform.rotation = aj = y;
+            z.y = x;
+            y.eulerAngles = z;
+            cylnder_oplayer.transform.rotation = y;
             cylnder_oplayer.GetComponent<UnityEngine.Animation>().Play("out_opponent");
             model_oplayer.GetComponent<UnityEngine.Animation>().Play("corriendo");
             next_opponent();
@@ -513,12 +492,9 @@ public class arrow_football : UnityEngine.MonoBehaviour
             aa = 270;
             ab = cylnder_oplayer.transform.rotation;
             ac = ab.eulerAngles;
-            float al;
-            ac.y = al = aa;
-            UnityEngine.Vector3 am;
-            ab.eulerAngles = am = ac;
-            UnityEngine.Quaternion an;
-            cylnder_oplayer.transform.rotation = an = ab;
+            ac.y = aa;
+            ab.eulerAngles = ac;
+            cylnder_oplayer.transform.rotation = ab;
             cylnder_oplayer.GetComponent<UnityEngine.Animation>().Play("out_opponent");
             model_oplayer.GetComponent<UnityEngine.Animation>().Play("corriendo");
             back_opponent();
