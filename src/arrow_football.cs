@@ -59,7 +59,6 @@ public class arrow_football : UnityEngine.MonoBehaviour
     
     public virtual void Start()
     {
-        bool p = true;
         cylnder_player = UnityEngine.GameObject.Find("model_player");
         cylnder_oplayer = UnityEngine.GameObject.Find("model_opponent");
         
@@ -74,7 +73,7 @@ public class arrow_football : UnityEngine.MonoBehaviour
         // Outside tournament mode both models get their saved textures. In tournament mode the
         // opponent is forced to 20 below, so players_tex and tex_Flag must hold at least 21
         // entries.
-        if (is_tounament != p)
+        if (!is_tounament)
         {
             oplayer_rendr.material.mainTexture = this.players_tex[flag_oplayer_no];
             player_rendr.material.mainTexture = this.players_tex[flag_player_no];
